@@ -173,7 +173,7 @@ public GameObject Player;
 		for (int i = 0; i <= EnemyParts.Length - 1; i++) 
 		{
 
-			EnemyParts [i].transform.root.parent = null;
+			EnemyParts [i].transform.parent = null;
 			
 			// Every part falls. Parts named rotor and tail_rotor get no collider and keep the
 			// default mass and drag.

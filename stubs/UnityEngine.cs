@@ -331,7 +331,17 @@ public class AudioSource : Behaviour
 }
 
 public class AudioClip : Object { }
-public class ScriptableObject : Object { }
+/// <summary>Made as the engine loads an asset: Awake, then OnEnable, never Start.</summary>
+public class ScriptableObject : Object
+{
+	public static T CreateInstance<T>() where T : ScriptableObject, new()
+	{
+		var made = new T();
+		Engine.Call(made, "Awake");
+		Engine.Call(made, "OnEnable");
+		return made;
+	}
+}
 public class Texture2D : Object { }
 public class BoxCollider : Component { }
 public class SerializeField : Attribute { }

@@ -210,5 +210,10 @@ public class LevelTests
 		first.Start();
 		new vp_UnitType().Start();
 		Assert.Same(first, vp_UnitType.Instance);
+
+		vp_UnitType.Instance = null;
+		var loaded = ScriptableObject.CreateInstance<vp_UnitType>();
+		ScriptableObject.CreateInstance<vp_UnitType>();
+		Assert.Same(loaded, vp_UnitType.Instance);
 	}
 }
