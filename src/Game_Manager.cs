@@ -45,9 +45,9 @@ public class Game_Manager : MonoBehaviour {
 		// LevelNo (default 0) indexes Spawn_Points, Start_Enemies, TotalEnemies, TotalWaves and
 		// EnemiesWaves, so it must fit all of them. The tables below have 30 entries (levels 0 to
 		// 29).
-		Player.transform.position = Spawn_Points[(int)PlayerPrefs.GetInt ("LevelNo",0)].transform.position;	
+		Player.transform.position = Spawn_Points[PlayerPrefs.GetInt ("LevelNo",0)].transform.position;	
 
-		Start_Enemies[(int)PlayerPrefs.GetInt ("LevelNo",0)].SetActive(true);
+		Start_Enemies[PlayerPrefs.GetInt ("LevelNo",0)].SetActive(true);
 
 		// Kills needed to finish each level. Level 0 needs 6.
 		TotalEnemies = new int[] { 6, 6, 10, 13, 13,10,13,12,14,14,8,7,11,8,6,9,10,9,8,7,8,10,9,9,7,9,9,10,9,3 };
@@ -74,7 +74,7 @@ public class Game_Manager : MonoBehaviour {
 	{
 		EnemyKilled++;
 		// Called once per kill. The finish screen opens 2 seconds after the last required kill.
-		if (EnemyKilled >= TotalEnemies [(int)PlayerPrefs.GetInt ("LevelNo",0)]) 
+		if (EnemyKilled >= TotalEnemies [PlayerPrefs.GetInt ("LevelNo",0)]) 
 		{
 			Invoke ("CallGameFinished", 2);
 		}
@@ -93,9 +93,9 @@ public class Game_Manager : MonoBehaviour {
 	public void Call_Next_Wave()
 	{
 		// With TotalWaves 2, only index 1 is ever activated. Index 0 is never activated here.
-		if (i+1 < TotalWaves [(int)PlayerPrefs.GetInt ("LevelNo",0)]) {
+		if (i+1 < TotalWaves [PlayerPrefs.GetInt ("LevelNo",0)]) {
 			i++;
-			EnemiesWaves [(int)PlayerPrefs.GetInt ("LevelNo",0)].EnemiesForWave [i].SetActive (true);
+			EnemiesWaves [PlayerPrefs.GetInt ("LevelNo",0)].EnemiesForWave [i].SetActive (true);
 
 		}
 	}
