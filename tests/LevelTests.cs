@@ -1,4 +1,4 @@
-// The jobs of JOBS.md, run on level 0 as the example builds it; one class, so that the tests, which
+// The level's jobs, run on level 0 as the example builds it; one class, so that the tests, which
 // share the stand-in's scene, run one at a time.
 using System.Linq;
 using UnityEngine;
